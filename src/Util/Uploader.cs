@@ -1,14 +1,8 @@
 using log4net;
 using log4net.Repository.Hierarchy;
 using System.Windows.Forms;
-using welsaRio.Util.ds;
-using welsaRio.DataSynchronizer;
-using welsaRio.DataSynchronizer.gui;
-using CubicOrange.Windows.Forms.ActiveDirectory;
 
-using DSATask = welsaRio.Util.Task;
 using Microsoft.Win32.TaskScheduler;
-using Microsoft.Win32.TaskSchedulerEditor;
 
 namespace welsaRio.Util
 {

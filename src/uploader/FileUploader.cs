@@ -142,43 +142,43 @@ namespace welsaRio.uploader
             var url = serverUrl + "?CMD=";
             byte[] response;
 
-            if (fileType == "excel") // Currently only Excel and imported files are supported
+            try
             {
-                url += isWbExtract ? UPLOAD_WBEXTRACT : UPLOAD_EXCEL;
-
-                if (isWbExtract)
+                if (fileType == "excel") // Currently only Excel and imported files are supported
                 {
-                    response = client.UploadFileAsStream(url, fileName);
+                    url += isWbExtract ? UPLOAD_WBEXTRACT : UPLOAD_EXCEL;
+
+                    if (isWbExtract)
+                    {
+                        response = client.UploadFileAsStream(url, fileName);
+                    }
+                    else
+                    {
+                        response = client.UploadFile(url, fileName);
+                    }
                 }
                 else
                 {
-                    response = client.UploadFile(url, fileName);
+                    var updatedConfigFullFileName = MiscUtil.GetFullConfigFileName(fileName);
+                    var config = MiscUtil.readConfigFromFile(updatedConfigFullFileName);
+
+                    url += UPLOAD_IMPORTED_FILE;
+                    NameValueCollection parameters = new NameValueCollection();
+                    parameters.Add("fileType", fileType);
+                    if (config != null)
+                    {
+                        var configString = JSONUtil.dictionaryToJSON(config);
+                        logger.Debug("uploadFile(): Config for file = " + fileName + " = " + configString);
+                        parameters.Add("config", configString);
+                    }
+
+                    client.Parameters = parameters;
+
+                    response = client.UploadFileWithParameters(url, fileName);
                 }
-            }
-            else
-            {
-                var updatedConfigFullFileName = MiscUtil.GetFullConfigFileName(fileName);
-                var config = MiscUtil.readConfigFromFile(updatedConfigFullFileName);
 
-                url += UPLOAD_IMPORTED_FILE;
-                NameValueCollection parameters = new NameValueCollection();
-                parameters.Add("fileType", fileType);
-                if (config != null)
-                {
-                    var configString = JSONUtil.dictionaryToJSON(config);
-                    logger.Debug("uploadFile(): Config for file = " + fileName + " = " + configString);
-                    parameters.Add("config", configString);
-                }
+                logger.Debug("uploadFile(): url=" + url);
 
-                client.Parameters = parameters;
-
-                response = client.UploadFileWithParameters(url, fileName);
-            }
-
-            logger.Debug("uploadFile(): url=" + url);
-
-            try
-            {
                 var msg = Encoding.ASCII.GetString(response);
                 logger.Debug("uploadFile(): " + msg);
                 results = createResults(msg);

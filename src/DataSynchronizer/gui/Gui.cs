@@ -1,13 +1,10 @@
 using welsaRio.Util;
-using welsaRio.Util.ds;
 using Microsoft.Win32.TaskScheduler;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using DSATask=welsaRio.Util.Task;
 
 //credentials dialog
-using welsaRio.Util.ds.util;
 
 namespace welsaRio.DataSynchronizer.gui
 {
