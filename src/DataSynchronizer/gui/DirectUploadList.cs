@@ -202,41 +202,8 @@ namespace welsaRio.DataSynchronizer.gui
         /// </summary>
         private void uploadFile(UploadInfo upload)
         {
-            string fileName = upload.fileName;
-            // Set the default cursor to the loading (hour glass) cursor.
-            WindowsUtil.ShowHourGlassCursor();
-            // Show the progress bar.
-            ProgressForm.ShowProgress(upload.fileName);
-            // Uploaded the file with the appropriate type.
-            Dictionary<string, object> results = FileUploader.UploadFile(fileName, null, upload.fileType);
-            // Get the status
-            int status = (int)results["status"];
-            // Get the message from the request.
-            string message = (string)results["message"];
-            // Set the title for the result message.
-            string messageTitle;
-            // A status of 0 means success; any other value is shown as a failure, but the entry is
-            // still added to the list.
-            bool success = 0 == status;
-            if (success)
-            {
-                messageTitle = "Upload Successful";
-            }
-            else
-            {
-                messageTitle = "Upload Failed";
-            }
-
-            // Hide the progress bar
-            ProgressForm.HideProgress();
-            // Reset the cursor to the previous cursor.
-            WindowsUtil.ShowDefaultCursor();
-            // Show the result of the upload.
-            MessageBox.Show(message, messageTitle);
-            // Delete the message file
-            MiscUtil.DeleteStatusFile(fileName);
             // Add the upload to the list of uploads.
-            addOrUpdateUpload(new UploadInfo(fileName, DateTime.Now, message, upload.fileType));
+            addOrUpdateUpload(UIHelper.UploadFile(upload.fileName, upload.fileType));
         }
         /// <summary>
         /// When ACE is missing, the suppressible prompt comes first. Answering Yes opens the ACE

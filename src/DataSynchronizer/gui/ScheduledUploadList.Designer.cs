@@ -147,6 +147,11 @@ namespace welsaRio.DataSynchronizer.gui
             this.refreshToolStripButton.ToolTipText = "Refresh List";
             this.refreshToolStripButton.Click += new System.EventHandler(this.refreshButton_Clicked);
             // 
+            // refreshTimer
+            // 
+            this.refreshTimer.Interval = 60000;
+            this.refreshTimer.Tick += new System.EventHandler(this.refreshTimer_Tick);
+            // 
             // taskListView
             // 
             this.taskListView.ContextMenuItemsCreator = null;

@@ -2,6 +2,7 @@ namespace welsaRio.DataSynchronizer.gui
 {
 
 	using welsaRio.Util;
+	using welsaRio.uploader;
 	using System.Diagnostics;
 	using System;
 	using System.Collections.Generic;
@@ -35,6 +36,35 @@ namespace welsaRio.DataSynchronizer.gui
 					noCallback.Invoke();
 				}
 			}
+		}
+
+		/// <summary>
+		/// Uploads synchronously on the UI thread, shows the result and returns the outcome,
+		/// successful or not, as an upload entry with the server message.
+		/// </summary>
+		public static UploadInfo UploadFile(string fileName, string fileType) {
+			// Set the default cursor to the loading (hour glass) cursor.
+			WindowsUtil.ShowHourGlassCursor();
+			// Show the progress bar.
+			ProgressForm.ShowProgress(fileName);
+			// Uploaded the file with the appropriate type.
+			Dictionary<string, object> results = FileUploader.UploadFile(fileName, null, fileType);
+			// Get the status
+			int status = (int)results["status"];
+			// Get the message from the request.
+			string message = (string)results["message"];
+			// A status of 0 means success; any other value is shown as a failure, but the entry is
+			// still returned.
+			string messageTitle = 0 == status ? "Upload Successful" : "Upload Failed";
+			// Hide the progress bar
+			ProgressForm.HideProgress();
+			// Reset the cursor to the previous cursor.
+			WindowsUtil.ShowDefaultCursor();
+			// Show the result of the upload.
+			MessageBox.Show(message, messageTitle);
+			// Delete the message file
+			MiscUtil.DeleteStatusFile(fileName);
+			return new UploadInfo(fileName, DateTime.Now, message, fileType);
 		}
 	}
 	
