@@ -7,7 +7,8 @@
 // else String) among the first TypeGuessRows rows, and a value of another type reads as DBNull.
 // As the provider's installer does, it creates the Excel engine key with TypeGuessRows 8 when it is
 // missing; Mono's registry value names are case-sensitive, so the value is named the way the
-// uploader's settings screen writes it.
+// uploader's settings screen writes it. Keys are never closed: under Mono, closing one handle of a
+// key breaks the program's other handles of it.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -34,7 +35,7 @@ namespace System.Data.OleDb
 
         public DataTable GetElements()
         {
-            EngineKey().Close();
+            EngineKey();
             DataTable table = new DataTable("OleDbEnumerator");
             table.Columns.Add("SOURCES_NAME", typeof(string));
             table.Columns.Add("SOURCES_DESCRIPTION", typeof(string));
@@ -54,11 +55,9 @@ namespace System.Data.OleDb
 
         internal static int TypeGuessRows()
         {
-            using (RegistryKey key = EngineKey())
-            {
-                string name = key.GetValueNames().First(n => n.Equals(TYPE_GUESS_ROWS, StringComparison.OrdinalIgnoreCase));
-                return Convert.ToInt32(key.GetValue(name));
-            }
+            RegistryKey key = EngineKey();
+            string name = key.GetValueNames().First(n => n.Equals(TYPE_GUESS_ROWS, StringComparison.OrdinalIgnoreCase));
+            return Convert.ToInt32(key.GetValue(name));
         }
     }
 
