@@ -227,8 +227,7 @@ namespace welsaRio.Tests
         {
             return form =>
             {
-                Assert.Equal(caption, form.Text);
-                Assert.Contains(textPart, MessageText(form));
+                Assert.True(caption == form.Text && MessageText(form).Contains(textPart), form.Text + ": " + MessageText(form));
                 form.DialogResult = answer;
             };
         }
@@ -258,14 +257,16 @@ namespace welsaRio.Tests
         }
 
         /// <summary>
-        /// Opens the list view's context menu, as a right click does, and clicks the item.
+        /// Opens the list view's context menu, as a right click does, and clicks the item; Mono
+        /// raises the menu's ItemClicked only for a mouse click, so it is raised here.
         /// </summary>
         public static void ClickContextMenuItem(Control parent, string text)
         {
-            ListView list = Find<ListView>(parent, "listView1");
-            list.ContextMenuStrip.Show(list, new System.Drawing.Point(10, 30));
-            ToolStripItem item = list.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == text);
-            item.PerformClick();
+            ContextMenuStrip menu = Find<ListView>(parent, "listView1").ContextMenuStrip;
+            menu.Show(parent, new System.Drawing.Point(10, 30));
+            ToolStripItem item = menu.Items.Cast<ToolStripItem>().First(i => i.Text == text);
+            typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(menu, new object[] { new ToolStripItemClickedEventArgs(item) });
         }
 
         /// <summary>

@@ -70,7 +70,7 @@ namespace welsaRio.Util
             }
             else if (value is Boolean)
             {
-                return value.ToString();
+                return (Boolean)value ? "true" : "false";
             }
             else if (MiscUtil.IsList(value))
             {

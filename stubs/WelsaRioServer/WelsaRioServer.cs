@@ -208,9 +208,20 @@ namespace welsaRio.Stubs
             {
                 return Packet(UPLOADEXCEL_FAILURE, "The upload of " + name + " has no file type.");
             }
-            if (!parts.TryGetValue("config", out config) || !(new JavaScriptSerializer().DeserializeObject(config.Text) is Dictionary<string, object>))
+            if (!parts.TryGetValue("config", out config))
             {
                 return Packet(UPLOADEXCEL_FAILURE, "The upload of " + name + " has no configuration.");
+            }
+            try
+            {
+                if (!(new JavaScriptSerializer().DeserializeObject(config.Text) is Dictionary<string, object>))
+                {
+                    throw new ArgumentException("not a JSON object");
+                }
+            }
+            catch (ArgumentException e)
+            {
+                return Packet(UPLOADEXCEL_FAILURE, "The configuration of " + name + " is not valid JSON: " + e.Message);
             }
             Store(name, file.Content);
             Store(name + ".config.json", Encoding.UTF8.GetBytes(config.Text));
