@@ -56,7 +56,7 @@ namespace welsaRio.Tests
                 TaskUtil.CreateAndRegisterIdbTask(ts, book, "excel");
             }
             RegUtil.SetRegistryValue(RegUtil.RV_USERNAME, "someone");
-            RegUtil.SetRegistryValue(RegUtil.RV_UPLOADS, "x", true);
+            RegUtil.SetRegistryValue(RegUtil.RV_LAST_DIRECTORY, "/tmp", true);
             TestEnvironment.FlushRegistry();
             Registry.CurrentUser.CreateSubKey(@"Software\" + RegUtil.IDB_KEY + @"\" + RegUtil.APP_KEY).Flush();
             string machineKey = Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine", "software", "welsario", "welsario auto uploader");
@@ -66,9 +66,14 @@ namespace welsaRio.Tests
             string output;
             Assert.True(TestEnvironment.Run("Uninstaller.exe", out output, null) == 0, output);
 
-            // Mono keeps this process's view of the registry, so its files tell what is left.
-            Assert.False(Directory.Exists(machineKey));
-            Assert.False(Directory.Exists(userKey));
+            // Mono keeps this process's view of the registry, so its files tell what is left;
+            // the folders are made again for that view, which the other tests go on using.
+            bool machineKeyLeft = Directory.Exists(machineKey);
+            bool userKeyLeft = Directory.Exists(userKey);
+            Directory.CreateDirectory(machineKey);
+            Directory.CreateDirectory(userKey);
+            Assert.False(machineKeyLeft);
+            Assert.False(userKeyLeft);
             using (TaskService ts = new TaskService())
             {
                 Assert.Null(TaskUtil.GetSubFolder(TaskUtil.GetSubFolder(ts.RootFolder, "welsaRio"), "cloud", false));

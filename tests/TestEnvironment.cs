@@ -139,18 +139,37 @@ namespace welsaRio.Tests
     }
 
     /// <summary>
-    /// Drives the desktop program's forms on a UI thread of its own, as a user would: each modal
-    /// form that opens is handed to the next handler, which fills it in and clicks its buttons.
+    /// Drives the desktop program's forms as a user would: each modal form that opens is handed to
+    /// the next handler, which fills it in and clicks its buttons. Everything runs on one UI
+    /// thread for the whole run, as in the program: Mono's WinForms posts some messages, such as
+    /// Application.Exit's quit, to the first thread that used it.
     /// </summary>
     static class Gui
     {
-        public static void Run(Action action, params Action<Form>[] handlers)
+        private static readonly System.Collections.Concurrent.BlockingCollection<System.Action> work = new System.Collections.Concurrent.BlockingCollection<System.Action>();
+
+        static Gui()
+        {
+            Thread thread = new Thread(() =>
+            {
+                foreach (System.Action item in work.GetConsumingEnumerable())
+                {
+                    item();
+                }
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+        }
+
+        public static void Run(System.Action action, params Action<Form>[] handlers)
         {
             Exception error = null;
             Queue<Action<Form>> queue = new Queue<Action<Form>>(handlers);
-            Thread thread = new Thread(() =>
+            ManualResetEvent done = new ManualResetEvent(false);
+            work.Add(() =>
             {
-                HashSet<Form> seen = new HashSet<Form>();
+                HashSet<Form> seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer() { Interval = 100 };
                 timer.Tick += (sender, e) =>
                 {
@@ -161,7 +180,7 @@ namespace welsaRio.Tests
                     }
                     seen.Add(form);
                     Action<Form> handler = queue.Count > 0 ? queue.Dequeue() : f => { throw new Exception("Unexpected window \"" + f.Text + "\": " + MessageText(f)); };
-                    form.BeginInvoke(new Action(() =>
+                    form.BeginInvoke(new System.Action(() =>
                     {
                         try
                         {
@@ -185,10 +204,14 @@ namespace welsaRio.Tests
                 }
                 timer.Stop();
                 timer.Dispose();
+                // Closed dialogs stay open forms until they are disposed.
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    form.Dispose();
+                }
+                done.Set();
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(180000), "The window test did not end.");
+            Assert.True(done.WaitOne(180000), "The window test did not end.");
             if (error != null)
             {
                 throw new Exception("Window test failed: " + error.Message, error);
@@ -204,6 +227,14 @@ namespace welsaRio.Tests
         public static void Click(Control parent, string name)
         {
             Find<Button>(parent, name).PerformClick();
+        }
+
+        /// <summary>
+        /// Raises a control's Click, as a mouse click does (a LinkLabel has no PerformClick).
+        /// </summary>
+        public static void RaiseClick(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
         }
 
         public static void SetText(Control parent, string name, string text)
@@ -267,6 +298,18 @@ namespace welsaRio.Tests
             ToolStripItem item = menu.Items.Cast<ToolStripItem>().First(i => i.Text == text);
             typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(menu, new object[] { new ToolStripItemClickedEventArgs(item) });
+        }
+
+        /// <summary>
+        /// Answers Mono's save file dialog with the file name.
+        /// </summary>
+        public static Action<Form> SaveAs(string fileName)
+        {
+            return form =>
+            {
+                form.Controls.OfType<ComboBox>().First(box => box.Text.EndsWith(".xml")).Text = fileName;
+                form.Controls.OfType<Button>().First(button => button.Text == "Save").PerformClick();
+            };
         }
 
         /// <summary>

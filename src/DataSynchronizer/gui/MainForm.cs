@@ -20,7 +20,11 @@ namespace welsaRio.DataSynchronizer.gui
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Application.Run is started without a form, so the message loop ends only here.
-            Application.Exit();
+            // Application.Exit closes this form again, with ApplicationExitCall as the reason.
+            if (e.CloseReason != CloseReason.ApplicationExitCall)
+            {
+                Application.Exit();
+            }
         }
     }
 }
