@@ -86,13 +86,20 @@ namespace welsaRio.Tests
             }, Gui.Message("No File", "choose a file"),
                 Gui.Message("File Not Found", "missing.xlsx"),
                 Gui.Message("Upload Successful", "has been uploaded"),
-                ChooseFile(second), Gui.Message("Upload Successful", "has been uploaded"),
+                form =>
+                {
+                    Gui.Click(form, "browseButton");
+                    Assert.Equal(second, Gui.Find<TextBox>(form, "fileInput").Text);
+                    Gui.Click(form, "uploadButton");
+                }, Gui.ChooseFile(second), Gui.Message("Upload Successful", "has been uploaded"),
                 Gui.Message("Upload Successful", "has been uploaded"));
 
             Assert.Equal(new[] { first, second }, view.Uploads.Select(u => u.fileName));
             Assert.StartsWith("The workbook extract", view.Uploads[0].uploadResults);
             Assert.Equal(new[] { first, second }, UploadInfo.GetUploadInfos().Select(u => u.fileName));
             Assert.False(File.Exists(MiscUtil.GetFullStatusFileName(first)));
+            // The file dialog opens next time in the folder of the file chosen.
+            Assert.Equal(folder, MiscUtil.getLastDirectory());
         }
 
         [Fact]

@@ -105,7 +105,7 @@ namespace welsaRio.Tests
                     Gui.Find<RadioButton>(dialog, "dailyRadioButton").Checked = true;
                     Gui.Click(dialog, "okButton");
                 },
-                Gui.SaveAs(export));
+                Gui.ChooseFile(export));
 
             Assert.Equal(RegisteredTask(name).Xml, File.ReadAllText(export));
             Assert.Contains("DaysInterval", File.ReadAllText(export));

@@ -301,14 +301,14 @@ namespace welsaRio.Tests
         }
 
         /// <summary>
-        /// Answers Mono's save file dialog with the file name.
+        /// Answers Mono's open or save file dialog with the file name.
         /// </summary>
-        public static Action<Form> SaveAs(string fileName)
+        public static Action<Form> ChooseFile(string fileName)
         {
             return form =>
             {
-                form.Controls.OfType<ComboBox>().First(box => box.Text.EndsWith(".xml")).Text = fileName;
-                form.Controls.OfType<Button>().First(button => button.Text == "Save").PerformClick();
+                form.Controls.OfType<ComboBox>().First(box => box.GetType() == typeof(ComboBox) && !box.Text.Contains("(*")).Text = fileName;
+                form.Controls.OfType<Button>().First(button => button.Text == "Save" || button.Text == "Open").PerformClick();
             };
         }
 

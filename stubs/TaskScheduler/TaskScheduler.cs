@@ -143,8 +143,6 @@ namespace Microsoft.Win32.TaskScheduler
             this.folders = folders;
         }
 
-        public int Count { get { return folders.Count; } }
-
         public IEnumerator<TaskFolder> GetEnumerator() { return folders.GetEnumerator(); }
 
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
@@ -378,8 +376,6 @@ namespace Microsoft.Win32.TaskScheduler
     {
         private readonly List<Action> actions = new List<Action>();
 
-        public int Count { get { return actions.Count; } }
-
         public Action Add(Action action)
         {
             actions.Add(action);
@@ -405,11 +401,6 @@ namespace Microsoft.Win32.TaskScheduler
 
         public string Path { get; set; }
         public string Arguments { get; set; }
-
-        public override string ToString()
-        {
-            return Path + " " + Arguments;
-        }
     }
 
     public abstract class Trigger
