@@ -1,7 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using welsaRio.uploader;
 using welsaRio.Util;
 using Xunit;
 
@@ -155,6 +161,49 @@ namespace welsaRio.Tests
 
                 Assert.Equal(((int)ErrorNum.UPLOAD_FAILURE).ToString(), status["status"]);
                 Assert.Equal(ErrorUtil.GetRunResultMessage((int)ErrorNum.UPLOAD_FAILURE), status["message"]);
+            }
+
+            // An answer that is not the server's XML, such as a proxy's page, fails the upload too.
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            HttpListener proxy = new HttpListener();
+            proxy.Prefixes.Add(url);
+            proxy.Start();
+            try
+            {
+                new Thread(() =>
+                {
+                    HttpListenerContext context = proxy.GetContext();
+                    byte[] page = Encoding.ASCII.GetBytes("Service temporarily unavailable");
+                    context.Response.OutputStream.Write(page, 0, page.Length);
+                    context.Response.Close();
+                }) { IsBackground = true }.Start();
+                TestEnvironment.SaveSettings(url, ServerStandIn.USER, ServerStandIn.PASSWORD);
+
+                Dictionary<string, object> results = FileUploaderHelper.uploadFile("JSESSIONID=1", ImmediateUploadTests.MakeWorkbook(folder, "proxied.xlsx"));
+
+                Assert.Equal(ErrorNum.UPLOAD_FAILURE, results["status"]);
+            }
+            finally
+            {
+                proxy.Close();
+            }
+        }
+
+        [Fact]
+        public void ConfigNumbersAreJsonWhateverTheCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("{\"ratio\":0.5}", JSONUtil.dictionaryToJSON(new Dictionary<string, object>() { { "ratio", 0.5 } }));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
     }

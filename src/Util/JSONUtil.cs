@@ -2,6 +2,7 @@ using System;
 using System.Web;
 using System.Collections.Generic;
 using System.Collections;
+using System.Globalization;
 using System.Text;
 
 namespace welsaRio.Util
@@ -66,7 +67,7 @@ namespace welsaRio.Util
             } 
             else if (MiscUtil.IsNumeric(value.GetType()))
             {
-                return value.ToString();
+                return Convert.ToString(value, CultureInfo.InvariantCulture);
             }
             else if (value is Boolean)
             {

@@ -178,7 +178,7 @@ namespace welsaRio.Util
                     value = value.Substring(1, value.Length - 2);
                 }
                 
-                d.Add(key, value);
+                d[key] = value;
             }
             return d;
         }
@@ -246,6 +246,9 @@ namespace welsaRio.Util
                     conn.Close();
                 }
                 catch (InvalidOperationException) {
+                    return false;
+                }
+                catch (OleDbException) {
                     return false;
                 }
             }
@@ -447,13 +450,15 @@ namespace welsaRio.Util
         private static String GetCurrentExcelExePath()
         {
             String path = @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\excel.exe";
-            RegistryKey pathKey = Registry.LocalMachine.OpenSubKey(path);
-            if (pathKey == null)
+            using (RegistryKey pathKey = Registry.LocalMachine.OpenSubKey(path))
             {
-                return null;
-            }
+                if (pathKey == null)
+                {
+                    return null;
+                }
 
-            return (String)pathKey.GetValue("");
+                return (String)pathKey.GetValue("");
+            }
         }
 
         public static String GetCompiledMachineType(String fileName)
@@ -588,7 +593,7 @@ namespace welsaRio.Util
             return null;
         }
 
-        private static RegistryKey GetACEExcelEngineKey()
+        private static RegistryKey GetACEExcelEngineKey(bool writable = false)
         {
             int bitness = GetProcessBitness();
             RegistryKey officeRoot = GetOfficeRoot(bitness);
@@ -606,7 +611,7 @@ namespace welsaRio.Util
             String keyName = @"VERSION\Access Connectivity Engine\Engines\Excel";
             foreach (String v in versions)
             {
-                RegistryKey retKey = officeRoot.OpenSubKey(keyName.Replace("VERSION", v), true);   
+                RegistryKey retKey = officeRoot.OpenSubKey(keyName.Replace("VERSION", v), writable);
                 if (retKey != null)
                 {
                     return retKey;
@@ -646,7 +651,7 @@ namespace welsaRio.Util
 
         public static void SetAceExcelEngineSettings(Dictionary<String, Object> settings)
         {
-            RegistryKey key = GetACEExcelEngineKey();
+            RegistryKey key = GetACEExcelEngineKey(true);
             if (key == null || settings == null)
             {
                 return;

@@ -34,10 +34,12 @@ namespace welsaRio.Util {
 
 		}
 		/// <summary>
-		/// Resolves the welsaRio\cloud folder, creating each level when it is missing.
+		/// Resolves the welsaRio\cloud folder, creating each level when it is missing, or returning
+		/// null then when createIfMissing is false.
 		/// </summary>
 		public static TaskFolder GetIdbFolder(TaskService ts, bool createIfMissing = true) {
-			return GetSubFolder(GetSubFolder(ts.RootFolder, "welsaRio"), "cloud");
+			TaskFolder parent = GetSubFolder(ts.RootFolder, "welsaRio", createIfMissing);
+			return parent == null ? null : GetSubFolder(parent, "cloud", createIfMissing);
 		}
 
 		/// <summary>
@@ -238,14 +240,17 @@ namespace welsaRio.Util {
 
 		public static void DeleteIdbFolder(TaskService ts = null) {
 			TaskService useThisTaskService = ts != null ? ts : new TaskService();
-			// Tasks are removed before the folder itself is deleted.
-			DeleteTasks(useThisTaskService);
-			TaskFolder folder = GetIdbFolder(useThisTaskService, true);
-			TaskFolder parent = GetSubFolder(useThisTaskService.RootFolder, "welsaRio");
-			parent.DeleteFolder(folder.Name);
-			// Disposes only a service created here; a service supplied by the caller stays open.
-			if (ts == null) {
-				useThisTaskService.Dispose();
+			try {
+				// Tasks are removed before the folder itself is deleted.
+				DeleteTasks(useThisTaskService);
+				TaskFolder folder = GetIdbFolder(useThisTaskService, true);
+				TaskFolder parent = GetSubFolder(useThisTaskService.RootFolder, "welsaRio");
+				parent.DeleteFolder(folder.Name);
+			} finally {
+				// Disposes only a service created here; a service supplied by the caller stays open.
+				if (ts == null) {
+					useThisTaskService.Dispose();
+				}
 			}
 		}
 
