@@ -113,6 +113,8 @@ namespace welsaRio.Tests
             Gui.Run(() =>
             {
                 DirectUploadList list = new DirectUploadList();
+                // The file is open for reading in another program meanwhile.
+                using (File.OpenRead(text))
                 using (Gui.Host(list))
                 {
                     view = Gui.Find<UploadListView>(list, "uploadListView");

@@ -183,15 +183,18 @@ namespace welsaRio.uploader
                 logger.Debug("uploadFile(): " + msg);
                 results = createResults(msg);
             }
-            catch (WebException we)
+            catch (Exception we) when (we is WebException || we is XmlException)
             {
                 logger.Error("uploadFile(): " + we.Message);
                 results = new Dictionary<String, Object>();
                 results.Add("status", ErrorNum.UPLOAD_FAILURE);
                 results.Add("message", ErrorUtil.GetRunResultMessage(20003));
             }
+            finally
+            {
+                client.Dispose();
+            }
 
-            client.Dispose();
             return results;
         }
 
@@ -328,6 +331,11 @@ namespace welsaRio.uploader
         {
             var credentialsList = CredentialUtil.GetCredentialsFromRegistry();
             var loginResults = login(credentialsList);
+            // A failed login has already logged out.
+            if ((int)loginResults["status"] == OK_STATUS)
+            {
+                logout((String)loginResults["sessionId"]);
+            }
             return wbExtractUploadSupported(loginResults);
         }
 
@@ -479,7 +487,8 @@ namespace welsaRio.uploader
 
         /// <summary>
         /// Returns the server version from the registry or from the server. Note that from the server
-        /// it doesn't just take the credentials from the registry, it processes a full-blown login.
+        /// it doesn't just take the credentials from the registry, it processes a full-blown login
+        /// and logout.
         /// </summary>
         /// <param name="refresh"></param>
         /// <returns></returns>
@@ -497,6 +506,10 @@ namespace welsaRio.uploader
 
             var credentialsList = CredentialUtil.GetCredentialsFromRegistry();
             var credentialsResults = login(credentialsList);
+            if ((int)credentialsResults["status"] == OK_STATUS)
+            {
+                logout((String)credentialsResults["sessionId"]);
+            }
             object nextserverVersion = null;
             credentialsResults.TryGetValue("serverVersion", out nextserverVersion);
             serverVersion = (String)nextserverVersion;
@@ -607,7 +620,7 @@ namespace welsaRio.uploader
             using (var requestStream = webRequest.GetRequestStream())
             {
                 byte[] newLineAsBytes;
-                using (var inFile = System.IO.File.Open(fileName, System.IO.FileMode.Open))
+                using (var inFile = System.IO.File.OpenRead(fileName))
                 {
                     newLineAsBytes = Encoding.ASCII.GetBytes(boundary + Environment.NewLine);
                     requestStream.Write(newLineAsBytes, 0, newLineAsBytes.Length);
