@@ -149,6 +149,12 @@ namespace welsaRio.Tests
                     Gui.SetText(form, "passwordInput", ServerStandIn.PASSWORD);
                     Gui.Click(form, "aboutButton");
                     Assert.Equal(server.Url, RegUtil.GetRegistryValue(RegUtil.RV_URL));
+                    // Declining the plain-HTTP warning keeps the dialog open and saves nothing.
+                    Gui.SetText(form, "serverUrlInput", server.Url.Replace("127.0.0.1", "localhost"));
+                    Gui.Click(form, "saveButton");
+                    Assert.True(form.Visible);
+                    Assert.Equal(server.Url, RegUtil.GetRegistryValue(RegUtil.RV_URL));
+                    Gui.SetText(form, "serverUrlInput", server.Url);
                     Gui.Click(form, "saveButton");
                 }, Gui.Message("Saving Changes", "must be saved", DialogResult.Yes),
                     Gui.Message("Security Warning", "HTTPS"),
@@ -161,7 +167,7 @@ namespace welsaRio.Tests
                         Assert.Equal("Server: " + server.Url, Gui.Find<Label>(about, "serverUrlLabel").Text);
                         Assert.Equal("Server version: 9.4.2", Gui.Find<Label>(about, "serverVersionLabel").Text);
                         Gui.Click(about, "okButton");
-                    });
+                    }, Gui.Message("Security Warning", "HTTPS", DialogResult.Cancel));
 
                 Assert.Equal(ServerStandIn.USER, RegUtil.GetRegistryValue(RegUtil.RV_USERNAME));
                 Assert.Equal(ServerStandIn.PASSWORD, CryptoUtil.DecryptToString((byte[])RegUtil.GetRegistryValue(RegUtil.RV_ENCRYPTED_PASSWORD)));

@@ -174,6 +174,7 @@ namespace welsaRio.DataSynchronizer {
             if (cdf.ShowDialog() == DialogResult.OK) {
                 columns = cdf.getColumns();
             }
+            cdf.Dispose();
         }
 
         private void cancelButton_Click(object sender, EventArgs e) {

@@ -243,8 +243,8 @@ namespace welsaRio.DataSynchronizer.gui
             int cIndex = this.columnGridView.CurrentCell.ColumnIndex;
             // Only allow integers in the start and end columns.
             if (cIndex < 2 || !(e.Control is DataGridViewTextBoxEditingControl)) return;
-            // The editing control can be reused, so this adds the handler again each time editing
-            // starts. Repeated handlers all do the same filtering, so the result is unchanged.
+            // The editing control can be reused, so the handler is removed before it is added again.
+            e.Control.KeyPress -= new KeyPressEventHandler(dataGridViewTextBox_KeyPress);
             e.Control.KeyPress += new KeyPressEventHandler(dataGridViewTextBox_KeyPress);
         }
 

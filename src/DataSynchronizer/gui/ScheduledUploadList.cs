@@ -310,6 +310,7 @@ namespace welsaRio.DataSynchronizer.gui
                 TaskUtil.ReregisterTask(this.ts, selectedTask);
                 this.refreshTaskList(this.ts,selectedTask.Name);
             }
+            dialog.Dispose();
             // The definition is logged whether or not the dialog was accepted.
             string taskDef = selectedTask.Definition.XmlText;
             logger.Debug("showScheduleDialog():" + taskDef);

@@ -513,10 +513,10 @@ namespace welsaRio.DataSynchronizer.gui
             {
                 Dictionary<string, string> aceInfo = MiscUtil.GetBestACELink();
 
-                // The "ACE" in the message is replaced with the provider name from GetBestACELink;
+                // The engine's name in the message is replaced with the provider name from GetBestACELink;
                 // a null result is treated the same as No, and both open the upload form instead
                 // of the download link.
-                object result = SuppressibleMessageBox.MaybeShow(this, "installACE", msg.Replace("ACE", aceInfo["name"]), "Install Access Connectivity Engine", MessageBoxButtons.YesNo);
+                object result = SuppressibleMessageBox.MaybeShow(this, "installACE", msg.Replace("Microsoft Access Connectivity Engine", aceInfo["name"]), "Install Access Connectivity Engine", MessageBoxButtons.YesNo);
 
                 if (result != null && (DialogResult)result == DialogResult.Yes)
                 {

@@ -121,7 +121,7 @@ namespace welsaRio.DataSynchronizer.gui
 
             string errorMessage = MiscUtil.validateUrl(serverUrl);
             if (errorMessage != null) {
-                errs.Add("The server URL is invalid.");
+                errs.Add("The server URL is invalid. " + errorMessage);
                 return errs;
             }
             return errs;

@@ -191,6 +191,7 @@ namespace welsaRio.DataSynchronizer.gui
 
                     if (httpWarningResult == DialogResult.Cancel)
                     {
+                        invalid = true;
                         return;
                     }
                 }
@@ -271,6 +272,8 @@ namespace welsaRio.DataSynchronizer.gui
                 AboutForm frmAbout = new AboutForm(changedSettings);
                 frmAbout.ShowDialog(this);
             }
+            // No close request follows this click, so the flag is cleared here.
+            invalid = false;
         }
 
         /// <summary>
@@ -287,6 +290,7 @@ namespace welsaRio.DataSynchronizer.gui
             else
             {
                 e.Cancel = false;
+                installTimer.Stop();
                 base.OnFormClosing(e);
             }
 
@@ -310,7 +314,7 @@ namespace welsaRio.DataSynchronizer.gui
             String err = MiscUtil.validateUrl(url);
             if (err != null)
             {
-                errors.Add("The server URL is invalid.");
+                errors.Add("The server URL is invalid. " + err);
                 return errors;
             }
 
@@ -336,6 +340,8 @@ namespace welsaRio.DataSynchronizer.gui
             {
                 case Keys.Enter:
                     saveButton_Clicked(sender, e);
+                    // No close request follows a failed save here, so the flag is cleared.
+                    invalid = false;
                     break;
 
                 case Keys.Escape:

@@ -69,6 +69,7 @@ namespace welsaRio.DataSynchronizer.gui
           var dialog = new SuppressibleMessageBox(text, caption, buttons);
           var result = dialog.ShowDialog(owner);
           if (dialog.ShouldSuppress()) { RegUtil.SetRegistryValue(name + "Suppressed", "true", true); }
+          dialog.Dispose();
           return result;
         }
 

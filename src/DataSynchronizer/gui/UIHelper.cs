@@ -25,7 +25,7 @@ namespace welsaRio.DataSynchronizer.gui
 				"your Excel workbook would you like to download the " +
 				"Microsoft Access Connectivity Engine?";
 			object dialog = SuppressibleMessageBox.MaybeShow (owner, "installACE",
-				message.Replace("ACE",aceLink["name"]), 
+				message.Replace("Microsoft Access Connectivity Engine",aceLink["name"]), 
 				"Install Access Connectivity Engine", MessageBoxButtons.YesNo
 			);
 			if(dialog != null
