@@ -35,7 +35,7 @@ namespace welsaRio.Install
 
 			Process process = Process.Start(info);
 			if( process == null) {
-				throw new InvalidOperationException("Unable to execute the command:" + process.ToString());
+				throw new InvalidOperationException("Unable to execute the command:" + info.FileName + " " + info.Arguments);
 			}
 
 			Cursor.Current = Cursors.WaitCursor;
