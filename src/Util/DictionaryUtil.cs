@@ -29,7 +29,7 @@ namespace welsaRio.Util
 
         public static Dictionary<string, object> DeserializeFromFile(string fileName)
         {
-            using (Stream stream = File.Open(fileName, FileMode.Open))
+            using (Stream stream = File.OpenRead(fileName))
             {
                 Dictionary<string, object> result = DictionaryUtil.Deserialize(stream);
                 return result;
