@@ -4,7 +4,6 @@ using System.IO;
 using System.Globalization;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using welsaRio.uploader;
@@ -164,10 +163,7 @@ namespace welsaRio.Tests
             }
 
             // An answer that is not the server's XML, such as a proxy's page, fails the upload too.
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-            probe.Stop();
+            string url = "http://127.0.0.1:" + TestEnvironment.FreePort() + "/";
             HttpListener proxy = new HttpListener();
             proxy.Prefixes.Add(url);
             proxy.Start();

@@ -91,6 +91,18 @@ namespace welsaRio.Tests
             }
         }
 
+        /// <summary>
+        /// A local port that nothing listens on now.
+        /// </summary>
+        public static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
         public static string Quote(string arg)
         {
             return "\"" + arg.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
@@ -110,10 +122,7 @@ namespace welsaRio.Tests
 
         public ServerStandIn(params string[] settings)
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = TestEnvironment.FreePort();
             Url = "http://127.0.0.1:" + port;
             UploadDir = Path.Combine(TestEnvironment.NewFolder("server"), "uploads");
             List<string> args = new List<string>() { "--port", port.ToString(), "--user", USER + ":" + PASSWORD, "--uploads", UploadDir };
