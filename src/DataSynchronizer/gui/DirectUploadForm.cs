@@ -65,6 +65,7 @@ namespace welsaRio.DataSynchronizer.gui
             {
                 TextConfigForm textConfigForm = new TextConfigForm(fileName);
                 textConfigForm.ShowDialog(this);
+                textConfigForm.Dispose();
                 if (!hasConfig(fileName))
                 {
                     return;
