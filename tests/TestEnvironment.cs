@@ -60,8 +60,7 @@ namespace welsaRio.Tests
         public static void SaveSettings(string url, string user, string password)
         {
             RegUtil.SetRegistryValue(RegUtil.RV_URL, url);
-            RegUtil.SetRegistryValue(RegUtil.RV_USERNAME, user);
-            RegUtil.SetRegistryValue(RegUtil.RV_ENCRYPTED_PASSWORD, CryptoUtil.Encrypt(password));
+            CredentialUtil.SaveCredentialsToRegistry(user, password);
             FlushRegistry();
         }
 
