@@ -27,7 +27,7 @@ namespace welsaRio.DataSynchronizer
 		private static readonly string assemblyName = Assembly.GetExecutingAssembly().GetName().Name;
 
 		// Message posted to an existing instance to bring it to the foreground.
-		private const int WM_SHOWME = 24;
+		private const int WM_SHOWME = FormMessageFilter.WM_SHOWWINDOW;
 
 		/// <summary>
 		/// Used to send WM_SHOWME to the threads of an earlier instance; FormMessageFilter is

@@ -188,7 +188,7 @@ namespace welsaRio.uploader
                 logger.Error("uploadFile(): " + we.Message);
                 results = new Dictionary<String, Object>();
                 results.Add("status", ErrorNum.UPLOAD_FAILURE);
-                results.Add("message", ErrorUtil.GetRunResultMessage(20003));
+                results.Add("message", ErrorUtil.GetRunResultMessage((int)ErrorNum.UPLOAD_FAILURE));
             }
             finally
             {

@@ -348,8 +348,8 @@ namespace welsaRio.DataSynchronizer.gui
                 if (selectedTask.State != TaskState.Running && selectedTask.State != TaskState.Queued)
                 {           
                     lastResult = selectedTask.LastTaskResult;
-                    if (lastResult == 267009 ||
-                        lastResult == 267045)
+                    if (lastResult == (int)TaskErrorNum.SCHED_S_TASK_RUNNING ||
+                        lastResult == (int)TaskErrorNum.SCHED_S_TASK_QUEUED)
                     {
                         continue;
                     }

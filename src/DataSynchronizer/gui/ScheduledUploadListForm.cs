@@ -440,8 +440,8 @@ namespace welsaRio.DataSynchronizer.gui
                         lastResult = selectedTask.LastTaskResult;
                         // These two results mean the last-run result has not been written yet, so
                         // polling continues instead of reporting them.
-                        if (lastResult == 267009
-                            || lastResult == 267045)
+                        if (lastResult == (int)TaskErrorNum.SCHED_S_TASK_RUNNING
+                            || lastResult == (int)TaskErrorNum.SCHED_S_TASK_QUEUED)
                         {
                             //"the last run results have not been updated so loop again.                   
                             continue;
