@@ -107,7 +107,7 @@ namespace welsaRio.DataSynchronizer
 					int status = (int) urlTestResults["status"];
 					string message = (string) urlTestResults["message"];
 					if(status != 0) {
-						MessageBox.Show(message.ToString(), "Invalid URL");
+						MessageBox.Show(message, "Invalid URL");
 						haveServerUrl = false;
 					}
 				}						
@@ -129,11 +129,8 @@ namespace welsaRio.DataSynchronizer
 					"your Excel workbooks would you like to download the " +
 					"Microsoft Access Connectivity Engine?";
 					Dictionary<string, string> aceLink = MiscUtil.GetBestACELink ();
-					// A MessageBox.Show result is never null; the check matters only when the call
-					// is replaced by one that may return null.
-					object dialog = MessageBox.Show (msgACE, "Install Access Connectivity Engine", MessageBoxButtons.YesNo);
-					if(dialog != null
-						&& (DialogResult) dialog == DialogResult.Yes) {
+					DialogResult dialog = MessageBox.Show (msgACE, "Install Access Connectivity Engine", MessageBoxButtons.YesNo);
+					if(dialog == DialogResult.Yes) {
 						Process.Start(aceLink["link"]);					
 					}
 				}

@@ -26,14 +26,12 @@ namespace welsaRio.Util
 
         public static Dictionary<String, Object> VerifyCredentials(string username, string password)
         {
-            var cmd = FileUploaderHelper.POST;
-            var httpMethod = FileUploaderHelper.VERIFY_CREDENTIALS;
             Dictionary<string, object> parameters = new Dictionary<string, object>();
 
             parameters.Add(CredentialUtil.USER_NAME, username);
             parameters.Add(CredentialUtil.PASSWORD, password);
 
-            return FileUploaderHelper.executeCmd(null, cmd, httpMethod, parameters);
+            return FileUploaderHelper.executeCmd(null, FileUploaderHelper.POST, FileUploaderHelper.VERIFY_CREDENTIALS, parameters);
         }
 
         public static void SaveCredentialsToRegistry(string username, string password)

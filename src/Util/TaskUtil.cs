@@ -22,7 +22,7 @@ namespace welsaRio.Util {
 			TaskFolderCollection folders = parent.SubFolders;
 			TaskFolder folder = null;
 			foreach (TaskFolder f in folders) {
-				if ((f).Name == folderName) {
+				if (f.Name == folderName) {
 					folder = f;
 					break;
 				}
@@ -131,7 +131,7 @@ namespace welsaRio.Util {
 		public static void ReregisterTask(TaskService ts, Task task) {
 			TaskFolder idbFolder = GetIdbFolder(ts, true);
 
-			task = idbFolder.RegisterTaskDefinition(task.Name, task.Definition);
+			idbFolder.RegisterTaskDefinition(task.Name, task.Definition);
 		}
 
 		public static void ReregisterTask(Task task) {

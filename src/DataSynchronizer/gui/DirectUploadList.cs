@@ -73,10 +73,9 @@ namespace welsaRio.DataSynchronizer.gui
         {
             ToolStripMenuItem item = (ToolStripMenuItem)e.ClickedItem;
             UploadInfo selectedUpload = uploadListView.SelectedUpload;
-            string sender2 = item.Text;
             // Only the "Selected" item is handled here. Clicks on "New" and its submenu reach
             // their own Click handlers and fall through this switch.
-            switch (sender2)
+            switch (item.Text)
             {
                 case "Selected":
                     // The message depends on whether there is anything to select: an empty list

@@ -473,7 +473,7 @@ namespace welsaRio.DataSynchronizer.gui
                 {
                     // A disabled task still lists "Upload Now", but with a null handler so it
                     // cannot be run.
-                    contextMenuItems.Add("Upload Now", (TaskHandler)null);
+                    contextMenuItems.Add("Upload Now", null);
                 }
                 else if (itemText == "Disable" && !task.Enabled)
                 {

@@ -61,8 +61,7 @@ namespace welsaRio.DataSynchronizer.gui
                 StringBuilder sb = new StringBuilder();
                 foreach (string validationMsg in validationMsgs)
                 {
-                    String problem = validationMsg;
-                    sb.AppendLine(problem);
+                    sb.AppendLine(validationMsg);
                 }
                 MessageBox.Show(sb.ToString(), "Invalid URL");
                 return;
