@@ -111,9 +111,9 @@ namespace welsaRio.Util {
 		}
 
 		public static TaskCollection GetIdbTasks(TaskService ts) {
-			TaskFolder folderToCreate = GetIdbFolder(ts, true);
+			TaskFolder idbFolder = GetIdbFolder(ts, true);
 
-			TaskCollection tasks = folderToCreate.GetTasks();
+			TaskCollection tasks = idbFolder.GetTasks();
 			return tasks;
 		}
 

@@ -44,12 +44,12 @@ namespace welsaRio.uploader
             }
 
             string fileName = args[0];
-            string updatedConfigFullFileName = null;
+            string statusFileName = null;
             string fileType = "excel";
 
             if (args.Length > 1)
             {
-                updatedConfigFullFileName = args[1];
+                statusFileName = args[1];
             }
 
             if (args.Length > 2)
@@ -57,7 +57,7 @@ namespace welsaRio.uploader
                 fileType = args[2];
             }
 
-            Dictionary<string, object> results = UploadFile(fileName, updatedConfigFullFileName, fileType);
+            Dictionary<string, object> results = UploadFile(fileName, statusFileName, fileType);
             return (int) results["status"];
         }
     }
@@ -443,13 +443,13 @@ namespace welsaRio.uploader
         private static void addPostData(HttpWebRequest req, String postData)
         {
             var encoding = new System.Text.ASCIIEncoding();
-            byte[] byte1 = encoding.GetBytes(postData);
+            byte[] postBytes = encoding.GetBytes(postData);
             req.ContentType = "application/x-www-form-urlencoded";
-            req.ContentLength = byte1.Length;
+            req.ContentLength = postBytes.Length;
 
             using (Stream requestStrm = req.GetRequestStream())
             {
-                requestStrm.Write(byte1, 0, byte1.Length);
+                requestStrm.Write(postBytes, 0, postBytes.Length);
             }
         }
 

@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-//credentials dialog
-
 namespace welsaRio.DataSynchronizer.gui
 {
     /// <summary>

@@ -63,7 +63,7 @@ namespace welsaRio.DataSynchronizer.gui
                             , { "Delete", new TaskHandler(deleteTask) }
                        };
             // Closing this form ends the whole application, not just the window.
-            this.Closing += this.mainForm2_Closing;
+            this.Closing += this.ScheduledUploadListForm_Closing;
 
             SuspendLayout();
             this.Icon = welsaRio.Properties.Resources.Icon;
@@ -94,7 +94,7 @@ namespace welsaRio.DataSynchronizer.gui
             refreshTimer.Start();
         }
 
-        private void mainForm2_Closing(object sender, CancelEventArgs args)
+        private void ScheduledUploadListForm_Closing(object sender, CancelEventArgs args)
         {
             if (refreshTimer != null)
             {

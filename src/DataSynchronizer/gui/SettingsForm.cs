@@ -208,11 +208,11 @@ namespace welsaRio.DataSynchronizer.gui
                   {"USER_NAME", userName },
                   {"PASSWORD", password }
                 });
-                int BAD_USERNAME_OR_PASSWORD = (int)result["status"];
+                int verifyStatus = (int)result["status"];
                 String verifyMessage = (String)result["message"];
                 WindowsUtil.ShowDefaultCursor();
                 // A status of 0 means the server accepted the credentials.
-                if (BAD_USERNAME_OR_PASSWORD == 0)
+                if (verifyStatus == 0)
                 {
                     //
                     //  Save credentials to Registry.
