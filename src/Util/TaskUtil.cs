@@ -197,8 +197,6 @@ namespace welsaRio.Util {
 
 			string taskName = CreateUniqueTaskNameFromFileName(ts, fileName);
 
-			TaskFolder idbFolder = GetIdbFolder(ts, true);
-
 			TaskDefinition td = CreateTaskDefinition(ts, taskName, fileName, fileType);
 
 			Task regTask = RegisterTask(ts, taskName, td);

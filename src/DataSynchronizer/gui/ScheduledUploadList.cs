@@ -335,7 +335,7 @@ namespace welsaRio.DataSynchronizer.gui
 
             // Start the run before the hourglass and progress form are shown. The progress form is
             // hidden again only after polling ends.
-            RunningTask runningTask = selectedTask.Run();
+            selectedTask.Run();
             WindowsUtil.ShowHourGlassCursor();
             ProgressForm.ShowProgress(selectedTask.Name);
             bool running = true;

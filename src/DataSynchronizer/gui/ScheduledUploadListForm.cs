@@ -419,7 +419,7 @@ namespace welsaRio.DataSynchronizer.gui
             {
                 // Run returns as soon as the scheduler starts the task; the state is polled below
                 // until it settles.
-                RunningTask runningTask = selectedTask.Run();
+                selectedTask.Run();
 
                 //there's no API method to view a RunningTask's state, so just loop while the task state is "running" 
                 WindowsUtil.ShowHourGlassCursor();

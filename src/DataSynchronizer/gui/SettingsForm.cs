@@ -363,7 +363,7 @@ namespace welsaRio.DataSynchronizer.gui
         /// </summary>
         private void typeGuessRows_DropDown(object sender, EventArgs e)
         {
-            DialogResult dialogResult = MessageBox.Show("Changing this setting will modify the way ALL applications using the Access Connectivity Engine for Excel determine column types.", "Access Connectivity Engine Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            MessageBox.Show("Changing this setting will modify the way ALL applications using the Access Connectivity Engine for Excel determine column types.", "Access Connectivity Engine Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             typeGuessRows.DropDown -= new EventHandler(typeGuessRows_DropDown); // It's a one shot event.
         }
 
