@@ -282,17 +282,17 @@ namespace welsaRio.DataSynchronizer.gui
         private void CheckStart(DataGridViewCellValidatingEventArgs newValue)
         {
             var startPosition = 0;
-            var num = newValue.FormattedValue.ToString();
+            var startText = newValue.FormattedValue.ToString();
             var rowIndex = newValue.RowIndex;
             // The end is read from the row's stored cell, while the start is the value being
             // edited. For example, a new start of 10 is rejected if the end is 8.
             var endPosition = columnGridView.Rows[rowIndex].Cells[3].FormattedValue.ToString();
             var endPositionInt = 0;
-            if (string.IsNullOrEmpty(num))
+            if (string.IsNullOrEmpty(startText))
             {
                 NotifyUserAndForceRedo("Please enter a start position.", newValue);
             }
-            else if (!int.TryParse(num, out startPosition))
+            else if (!int.TryParse(startText, out startPosition))
             {
                 NotifyUserAndForceRedo("The start position must be a number.", newValue);
             }
@@ -316,14 +316,14 @@ namespace welsaRio.DataSynchronizer.gui
             var rowIndex = newValue.RowIndex;
             var startPosition = 0;
             var hasStart = int.TryParse(columnGridView.Rows[rowIndex].Cells[2].FormattedValue.ToString(), out startPosition);
-            var num = newValue.FormattedValue.ToString();
+            var endText = newValue.FormattedValue.ToString();
             var endPos = 0;
             // A blank end is accepted, which matches validate treating the end as optional.
-            if (string.IsNullOrEmpty(num))
+            if (string.IsNullOrEmpty(endText))
             {
                 return;
             }
-            if (!int.TryParse(num, out endPos))
+            if (!int.TryParse(endText, out endPos))
             {
                 NotifyUserAndForceRedo("The end position must be a number.", newValue);
             }

@@ -62,13 +62,13 @@ namespace welsaRio.DataSynchronizer.gui
 		{
 			// Format is file|time|results[|type], as written by ToString; a string with fewer than
 			// three fields throws.
-			string[] array = str.Split('|');
-			fileName = array[0];
-			uploadTime = array[1];
-			uploadResults = array[2];
+			string[] fields = str.Split('|');
+			fileName = fields[0];
+			uploadTime = fields[1];
+			uploadResults = fields[2];
 			// Three-field entries keep the default "excel".
-			if(array.Length > 3) {
-				fileType = array[3];
+			if(fields.Length > 3) {
+				fileType = fields[3];
 				if(fileType == "") { //The first version of this software did not set the file type.
 					fileType = "excel";
 				}
@@ -102,9 +102,9 @@ namespace welsaRio.DataSynchronizer.gui
 		{
 			List<UploadInfo> list = new List<UploadInfo>();
 			if(userKey != null) {
-				string[] array = (string[]) userKey.GetValue("uploads", new string[0]);
+				string[] entries = (string[]) userKey.GetValue("uploads", new string[0]);
 				UploadInfo up;
-				foreach(string s in array) {
+				foreach(string s in entries) {
 					up = new UploadInfo(s);
 					// Entries whose file no longer exists are dropped, and the next save removes
 					// them from the registry.
@@ -123,14 +123,14 @@ namespace welsaRio.DataSynchronizer.gui
 		public static void SaveUploadInfos(List<UploadInfo> uploads)
 		{
 			if(userKey != null) {
-				string[] array = new string[uploads.Count];
+				string[] entries = new string[uploads.Count];
 				for(int i=0; i < uploads.Count; i++) {
-					array[i] = uploads[i].ToString();
+					entries[i] = uploads[i].ToString();
 				}
 				
 				// The whole list replaces the stored value, so its order is the order shown next
 				// time.
-				userKey.SetValue("uploads", array, RegistryValueKind.MultiString);
+				userKey.SetValue("uploads", entries, RegistryValueKind.MultiString);
 			}
 		}
 
