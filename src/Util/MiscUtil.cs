@@ -125,7 +125,7 @@ namespace welsaRio.Util
             String msg = null;
             try
             {
-                string _ = scrubServerUrl(urlStr);
+                scrubServerUrl(urlStr);
             }
             catch (UriFormatException e)
             {
@@ -269,7 +269,6 @@ namespace welsaRio.Util
             }
             else
             {
-                ArrayList drivers = new ArrayList();
                 OleDbEnumerator enumerator = new OleDbEnumerator();
                 DataTable oleDBTable = enumerator.GetElements();
                 foreach (DataRow r in oleDBTable.Rows)
@@ -671,7 +670,7 @@ namespace welsaRio.Util
         private static double MB = Math.Pow(2, 20);
         public static String toMB(long num)
         {
-            return ((double)num / MB).ToString("#,##0.00") + "MB";
+            return (num / MB).ToString("#,##0.00") + "MB";
         }
 
         static readonly HashSet<Type> NumericTypes = new HashSet<Type>

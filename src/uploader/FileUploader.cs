@@ -510,9 +510,9 @@ namespace welsaRio.uploader
             {
                 logout((String)credentialsResults["sessionId"]);
             }
-            object nextserverVersion = null;
-            credentialsResults.TryGetValue("serverVersion", out nextserverVersion);
-            serverVersion = (String)nextserverVersion;
+            object serverVersionValue = null;
+            credentialsResults.TryGetValue("serverVersion", out serverVersionValue);
+            serverVersion = (String)serverVersionValue;
             return serverVersion;
         }
     }
