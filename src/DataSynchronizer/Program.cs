@@ -106,7 +106,7 @@ namespace welsaRio.DataSynchronizer
 					// none had been set.
 					int status = (int) urlTestResults["status"];
 					string message = (string) urlTestResults["message"];
-					if(status != 0) {
+					if(status != FileUploaderHelper.OK_STATUS) {
 						MessageBox.Show(message, "Invalid URL");
 						haveServerUrl = false;
 					}

@@ -43,7 +43,7 @@ namespace welsaRio.DataSynchronizer.gui
             WindowsUtil.ShowHourGlassCursor();
             Dictionary<string, object> result = CredentialUtil.VerifyCredentials(usernameInput.Text, passwordInput.Text);
             WindowsUtil.ShowDefaultCursor();
-            if ((int)result["status"] == 0)
+            if ((int)result["status"] == welsaRio.uploader.FileUploaderHelper.OK_STATUS)
             {
                 CredentialUtil.SaveCredentialsToRegistry(usernameInput.Text, passwordInput.Text);
                 DialogResult = DialogResult.OK;

@@ -90,7 +90,7 @@ namespace welsaRio.DataSynchronizer.gui
             WindowsUtil.ShowDefaultCursor();
             // Only status 0 from the server check saves the URL; closedOnSave then keeps
             // FormClosed from ending the process.
-            if (status == 0)
+            if (status == uploader.FileUploaderHelper.OK_STATUS)
             {
                 RegUtil.SetRegistryValue(RegUtil.RV_URL, serverUrl, false);
                 closedOnSave = true;

@@ -212,7 +212,7 @@ namespace welsaRio.DataSynchronizer.gui
                 String verifyMessage = (String)result["message"];
                 WindowsUtil.ShowDefaultCursor();
                 // A status of 0 means the server accepted the credentials.
-                if (verifyStatus == 0)
+                if (verifyStatus == welsaRio.uploader.FileUploaderHelper.OK_STATUS)
                 {
                     //
                     //  Save credentials to Registry.

@@ -55,7 +55,7 @@ namespace welsaRio.DataSynchronizer.gui
 			string message = (string)results["message"];
 			// A status of 0 means success; any other value is shown as a failure, but the entry is
 			// still returned.
-			string messageTitle = 0 == status ? "Upload Successful" : "Upload Failed";
+			string messageTitle = FileUploaderHelper.OK_STATUS == status ? "Upload Successful" : "Upload Failed";
 			// Hide the progress bar
 			ProgressForm.HideProgress();
 			// Reset the cursor to the previous cursor.
