@@ -327,16 +327,24 @@ namespace welsaRio.uploader
             return executeCmd(serverUrlBase, sessionId, method, cmd, parameters);
         }
 
-        public static bool wbExtractUploadSupported()
+        /// <summary>
+        /// Logs in with the credentials from the registry only to read the login results, then
+        /// logs out again. A failed login has already logged out.
+        /// </summary>
+        private static Dictionary<string, object> loginAndLogout()
         {
             var credentialsList = CredentialUtil.GetCredentialsFromRegistry();
             var loginResults = login(credentialsList);
-            // A failed login has already logged out.
             if ((int)loginResults["status"] == OK_STATUS)
             {
                 logout((String)loginResults["sessionId"]);
             }
-            return wbExtractUploadSupported(loginResults);
+            return loginResults;
+        }
+
+        public static bool wbExtractUploadSupported()
+        {
+            return wbExtractUploadSupported(loginAndLogout());
         }
 
         public static bool wbExtractUploadSupported(Dictionary<string, object> loginResults)
@@ -504,12 +512,7 @@ namespace welsaRio.uploader
             // the registry returns null there's a problem  with the registry so just keep the serverversion 
             // in a variable.
 
-            var credentialsList = CredentialUtil.GetCredentialsFromRegistry();
-            var credentialsResults = login(credentialsList);
-            if ((int)credentialsResults["status"] == OK_STATUS)
-            {
-                logout((String)credentialsResults["sessionId"]);
-            }
+            var credentialsResults = loginAndLogout();
             object serverVersionValue = null;
             credentialsResults.TryGetValue("serverVersion", out serverVersionValue);
             serverVersion = (String)serverVersionValue;
